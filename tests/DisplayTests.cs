@@ -26,19 +26,11 @@ public class DisplayTests
         return display;
     }
 
-    /// <summary>The slots left to right: the digit shown, or "_" where the slot is hidden.</summary>
-    static string Shown(MonoBehaviour display)
-    {
-        return string.Concat(display.GetType().GetFields().Where(f => f.FieldType == typeof(SpriteRenderer))
-            .Select(f => (SpriteRenderer)f.GetValue(display))
-            .Select(r => !r.enabled ? "_" : r.sprite == null ? "?" : r.sprite.name));
-    }
-
     static string Show<T>(params string[] values) where T : MonoBehaviour, new()
     {
         T display = Display<T>();
         MethodInfo set = typeof(T).GetMethod("SetValue") ?? typeof(T).GetMethod("SetClock");
-        return string.Join(" ", values.Select(v => { set.Invoke(display, new object[] { v }); return Shown(display); }));
+        return string.Join(" ", values.Select(v => { set.Invoke(display, new object[] { v }); return Play.Digits(display); }));
     }
 
     [Fact]
@@ -52,11 +44,11 @@ public class DisplayTests
 
         ClockController clock = Display<ClockController>();
         clock.SetClock("03:45");
-        Assert.Equal("03?45", Shown(clock));
+        Assert.Equal("03?45", Play.Digits(clock));
         clock.SetText("12:59");
-        Assert.Equal("12?59", Shown(clock));
+        Assert.Equal("12?59", Play.Digits(clock));
         clock.SetText("1:00");
-        Assert.Equal("12?59", Shown(clock));
+        Assert.Equal("12?59", Play.Digits(clock));
     }
 
     [Fact]
