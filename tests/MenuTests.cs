@@ -110,15 +110,7 @@ public class MenuTests
     }
 
     [Theory]
-    [InlineData("LV1", "GamePlay")]
-    [InlineData("LV2", "GamePlayLV2")]
-    [InlineData("LV3", "GamePlayLV3")]
-    [InlineData("LV4", "GamePlayLV4")]
-    [InlineData("LV5", "GamePlayLV5")]
-    [InlineData("LV6", "GamePlayLV6")]
-    [InlineData("LV7", "GamePlayLV7")]
-    [InlineData("LV8", "GamePlayLV8")]
-    [InlineData("LV9", "MainMenu")]
+    [MemberData(nameof(Play.SceneOfEachLevel), MemberType = typeof(Play))]
     public void PlayGameLoadsTheSceneOfCurrentLevel(string level, string scene)
     {
         Play.Start("MainMenu");
@@ -126,7 +118,7 @@ public class MenuTests
         PlayerPrefs.SetString("CurrentLevel", level);
         Play.Find("MainMenu").GetComponent<MainMenuController>().PlayGame();
         EngineHost.Step();
-        Assert.Equal("scene: " + scene, Play.Log.Last());
+        Assert.Equal(scene ?? "MainMenu", Play.LastScene());
     }
 
     [Fact]

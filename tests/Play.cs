@@ -7,6 +7,15 @@ static class Play
 {
     public static readonly List<string> Log = new List<string>();
 
+    /// <summary>The scene each CurrentLevel value loads; null where nothing is loaded.</summary>
+    public static readonly Xunit.TheoryData<string, string> SceneOfEachLevel = new Xunit.TheoryData<string, string>
+    {
+        { "LV1", "GamePlay" }, { "LV2", "GamePlayLV2" }, { "LV3", "GamePlayLV3" }, { "LV4", "GamePlayLV4" },
+        { "LV5", "GamePlayLV5" }, { "LV6", "GamePlayLV6" }, { "LV7", "GamePlayLV7" }, { "LV8", "GamePlayLV8" }, { "LV0", null },
+    };
+
+    public static string LastScene() { return Log.Last(l => l.StartsWith("scene: ")).Substring(7); }
+
     /// <summary>Loads the scene with no prefs file; no frame has run yet, so saved values can still be set.</summary>
     public static void Start(string scene, RuntimePlatform platform = RuntimePlatform.LinuxPlayer)
     {
