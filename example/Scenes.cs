@@ -78,7 +78,8 @@ public static class Scenes
         GUINumberController[] values = new GUINumberController[4];
         for (int i = 0; i < 4; i++)
         {
-            Obj(results[i].Replace("Value", "Label"), end, -1.5f, 2.4f - 1.2f * i, char.ToLower(results[i][0]) + results[i].Substring(1).Replace("Value", "Label"));
+            string label = results[i].Replace("Value", "Label");
+            Obj(label, end, -1.5f, 2.4f - 1.2f * i, Role(label));
             values[i] = Digits<GUINumberController>(results[i], end, 1.5f, 2.4f - 1.2f * i);
         }
         GameObject complete = Pin(Obj("GameComplete", null, 0, 0, "gameComplete"), cam, 0.5f, 0.6f);
@@ -168,7 +169,7 @@ public static class Scenes
     {
         GameObject o = Obj(name, null, vx, vy, null);
         o.transform.position = new Vector3(vx, vy, z);
-        o.AddComponent<GUITexture>().texture = Tex(name.Substring(0, 1).ToLower() + name.Substring(1));
+        o.AddComponent<GUITexture>().texture = Tex(Role(name));
         return o;
     }
 
@@ -239,6 +240,9 @@ public static class Scenes
     }
 
     static void Field(object target, string name, object value) { target.GetType().GetField(name).SetValue(target, value); }
+
+    /// <summary>The placeholder art's name for an object: its name with a small first letter.</summary>
+    static string Role(string name) { return char.ToLower(name[0]) + name.Substring(1); }
 
     static Sprite Art(string name) { return new Sprite { name = name }; }
 
