@@ -274,6 +274,14 @@ public class LevelTests
     {
         StartLevel("GamePlay", "shortgun", RuntimePlatform.Android);
         Lose();
+        Vector2 resume = Play.At("BtnResume");
+        EngineHost.Press(resume.x, resume.y);
+        EngineHost.Step();
+        EngineHost.Release();
+        EngineHost.Step();
+        Assert.Equal(2, Play.Log.Count(l => l == "scene: GamePlay"));
+        Assert.False(Play.Active("GameOverMenu"));
+        Lose();
         Vector2 exit = Play.At("BtnExit");
         EngineHost.Press(exit.x, exit.y);
         EngineHost.Step();

@@ -72,18 +72,11 @@ namespace UnityEngine
             return ActiveObjects().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         }
 
-        /// <summary>One frame: Awake and Start where due, Update, invokes, coroutines, triggers, then a scene load.</summary>
+        /// <summary>One frame: Awake and Start where due, Update, invokes, coroutines, triggers, then a scene load with its Awake and Start.</summary>
         public static void Step()
         {
             time += FrameStep;
-            for (bool due = true; due; )
-            {
-                due = false;
-                foreach (MonoBehaviour b in ActiveBehaviours())
-                    if (!b.awoken && b.gameObject.activeInHierarchy) { b.awoken = due = true; Call(b, "Awake"); }
-                foreach (MonoBehaviour b in ActiveBehaviours())
-                    if (b.awoken && !b.started && b.gameObject.activeInHierarchy) { b.started = due = true; Call(b, "Start"); }
-            }
+            AwakeAndStart();
             foreach (MonoBehaviour b in ActiveBehaviours())
                 if (b.started && b.gameObject.activeInHierarchy) Call(b, "Update");
             foreach (Invoke i in invokes.ToList())
@@ -97,7 +90,20 @@ namespace UnityEngine
             coroutines.RemoveAll(c => c.done);
             SendTriggers();
             Input.pressed = Input.released = false;
-            if (pendingScene != null) LoadScene(pendingScene);
+            if (pendingScene != null) { LoadScene(pendingScene); AwakeAndStart(); }
+        }
+
+        /// <summary>Awake, then Start, of every active behaviour that has not had them, until none is due.</summary>
+        static void AwakeAndStart()
+        {
+            for (bool due = true; due; )
+            {
+                due = false;
+                foreach (MonoBehaviour b in ActiveBehaviours())
+                    if (!b.awoken && b.gameObject.activeInHierarchy) { b.awoken = due = true; Call(b, "Awake"); }
+                foreach (MonoBehaviour b in ActiveBehaviours())
+                    if (b.awoken && !b.started && b.gameObject.activeInHierarchy) { b.started = due = true; Call(b, "Start"); }
+            }
         }
 
         public static void Run(float seconds)
