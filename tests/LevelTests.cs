@@ -274,11 +274,7 @@ public class LevelTests
     {
         StartLevel("GamePlay", "shortgun", RuntimePlatform.Android);
         Lose();
-        Vector2 resume = Play.At("BtnResume");
-        EngineHost.Press(resume.x, resume.y);
-        EngineHost.Step();
-        EngineHost.Release();
-        EngineHost.Step();
+        Play.Click("BtnResume");
         Assert.Equal(2, Play.Log.Count(l => l == "scene: GamePlay"));
         Assert.False(Play.Active("GameOverMenu"));
         Lose();
