@@ -112,7 +112,7 @@ public static class Scenes
         {
             string name = "Terrorist" + (i + 1);
             float side = i % 2 == 0 ? -1 : 1;
-            GameObject t = Clickable(Obj(name, g.EnemyConsole, 9.5f * side, lanes[i], "terrorist"), 0.4f, 0.2f);
+            GameObject t = Clickable(Obj(name, g.EnemyConsole, (5 + 0.3f * i) * side, lanes[i], "terrorist"), 0.4f, 0.2f);
             Clickable(Obj(name, t, 0, 0.7f, null), 0.8f, 1).tag = "EnemyBody";
             Clickable(Obj(name, t, 0, 1.45f, null), 0.5f, 0.5f).tag = "EnemyHead";
             t.AddComponent<Animator>();

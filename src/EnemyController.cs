@@ -80,7 +80,7 @@ public class EnemyController : MonoBehaviour {
 	
 	
 	IEnumerator RunLeft(){
-		while(direction == StartDirection.MoveLeft && !stopCheckPoint){
+		if(direction == StartDirection.MoveLeft && !stopCheckPoint){
 			transform.rotation = Quaternion.AngleAxis( 180, Vector3.up );
 			text.transform.rotation = Quaternion.AngleAxis(0, Vector3.up);
 			// Moves along the main camera's axes, not the enemy's own.
@@ -90,7 +90,7 @@ public class EnemyController : MonoBehaviour {
 	}
 	
 	IEnumerator RunRight(){
-		while(direction == StartDirection.MoveRight && ! stopCheckPoint){
+		if(direction == StartDirection.MoveRight && ! stopCheckPoint){
 			transform.rotation = Quaternion.AngleAxis( 0, Vector3.up );			
 			transform.Translate(Vector3.right*Time.deltaTime*0.2f,Camera.main.transform);
 			yield return new WaitForSeconds(0.1f);			
@@ -165,7 +165,7 @@ public class EnemyController : MonoBehaviour {
 		Vector3 posBlood = this.transform.position;
 		bool shootTarget=false;
 		
-		if (hitCollider != null && hitCollider.name==this.gameObject.name) {
+		if (hitCollider != null && hitCollider.name==this.gameObject.name && !dead) {
 			if(hitCollider.transform.tag=="EnemyBody"){
 			// From life 100, five body hits kill and pay 100. A head hit takes 101, which kills
 			// from any life and pays 200.

@@ -47,6 +47,7 @@ public class GunController : MonoBehaviour
         // Starting at zero ammo and reloading means the first round of bullets is granted only
         // after the reload animation finishes.
         MainGameController.instance.Bullet = 0;
+        isReloading = true;
         StartCoroutine(ReloadAnim());
     }
     
@@ -155,6 +156,13 @@ public class GunController : MonoBehaviour
         // about 0.05 s for each texture.
         MainGameController.instance.Bullet = defaultBullet;          
         isReloading = false;        
+    }
+    /// <summary>
+    /// Deactivation stops the reload coroutine, so the flag is cleared for the next reload.
+    /// </summary>
+    void OnDisable()
+    {
+        isReloading = false;
     }
     public void ShowBlood(bool isShow)
     {

@@ -133,7 +133,7 @@ public class MainGameController : MonoBehaviour
         CountEnemyDie = 0;
         HeadShot = 0;
         playerHealth = 100;
-        Bullet = 0;
+        Bullet = 20;
         
         gameOverMenu.SetActive(false);
         EnemyConsole.SetActive(true);
@@ -156,6 +156,7 @@ public class MainGameController : MonoBehaviour
             longGunGUI.SetActive(true);
         }        
         
+        CancelInvoke("CreateEnemy");
         InvokeRepeating("CreateEnemy", 1.0f, 1.0f);
         this.StartCoroutine(UpdateEnemyUI(0.01f));
         this.StartCoroutine(UpdatePlayerHealth(0.08f));

@@ -68,14 +68,17 @@ public class LevelTests
         Assert.True(first.gameObject.activeSelf && Flag(first, "bRun"));
         List<int> health = new List<int> { Game.playerHealth };
         bool blood = false;
+        List<float> walk = new List<float>();
         for (int n = 0; n < 30 * 6.4f; n++)
         {
             EngineHost.Step();
+            walk.Add(first.transform.position.x);
             if (health.Last() != Game.playerHealth) health.Add(Game.playerHealth);
             blood |= Play.Active("BloodLeft");
         }
         Assert.Equal(3, Game.terrorist.Count(e => !e.Die));
         Assert.False(Flag(first, "bRun"));
+        Assert.Equal(walk[30] - walk[0], walk[60] - walk[30], 3);
         Transform checkPoint = Play.Find("CheckPoint" + (Game.terrorist.IndexOf(first) + 1), "CheckPoint").transform;
         Assert.InRange(Math.Abs(first.transform.position.x - checkPoint.position.x), 0, 0.7);
         Assert.True(health.Count > 2);
@@ -119,6 +122,9 @@ public class LevelTests
         Assert.Equal(new[] { 1, 100, 0 }, new[] { Game.CountEnemyDie, Game.Money, Game.HeadShot });
         Assert.Equal("+100", Play.Shows(e.name + "Text"));
         Assert.True(Flag(e, "bDead"));
+        Play.Click(e.name, "EnemyHead");
+        Play.Click(e.name, "EnemyBody");
+        Assert.Equal(new[] { 1, 100, 0 }, new[] { Game.CountEnemyDie, Game.Money, Game.HeadShot });
         EngineHost.Run(2.5f);
         Assert.True(e.Die && !e.gameObject.activeSelf);
 
@@ -126,7 +132,7 @@ public class LevelTests
         Play.Click(next.name, "EnemyHead");
         Assert.Equal(new[] { 2, 300, 1 }, new[] { Game.CountEnemyDie, Game.Money, Game.HeadShot });
         Assert.Equal("+200", Play.Shows(next.name + "Text"));
-        Assert.Equal(14, Game.Bullet);
+        Assert.Equal(12, Game.Bullet);
     }
 
     [Fact]
@@ -314,10 +320,13 @@ public class LevelTests
         Assert.False(Play.Active("GameOverMenu"));
         Assert.All(new[] { "EnemyConsole", "UpperAnchor", "ShortGun", "CrossEnemy" }, name => Assert.True(Play.Active(name)));
         Assert.Equal("100", Play.Digits(Game.HealthUI));
-        Assert.Equal("_0", Play.Digits(Game.BulletUI));
+        Assert.Equal("20", Play.Digits(Game.BulletUI));
+        for (int i = 0; i < 20; i++) EngineHost.Click(400, 470);
+        Assert.Equal(0, Game.Bullet);
         EngineHost.Click(400, 470);
         EngineHost.Run(2.5f);
         Assert.Equal(20, Game.Bullet);
+        Assert.Equal(1, Game.terrorist.Count(e => !e.Die));
         Assert.Single(Play.Log, "scene: GamePlay");
     }
 }

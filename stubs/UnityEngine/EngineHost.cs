@@ -67,7 +67,7 @@ namespace UnityEngine
             return ActiveObjects().SelectMany(o => o.components.OfType<BoxCollider2D>()).ToList();
         }
 
-        static List<MonoBehaviour> ActiveBehaviours()
+        internal static List<MonoBehaviour> ActiveBehaviours()
         {
             return ActiveObjects().SelectMany(o => o.components.OfType<MonoBehaviour>()).ToList();
         }
@@ -185,7 +185,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a behaviour's method by name, private or public, when it defines one.</summary>
-        static void Call(MonoBehaviour b, string name, params object[] args)
+        internal static void Call(MonoBehaviour b, string name, params object[] args)
         {
             Tuple<Type, string> key = Tuple.Create(b.GetType(), name);
             MethodInfo m;

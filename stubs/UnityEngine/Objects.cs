@@ -31,11 +31,13 @@ namespace UnityEngine
             get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
         }
 
-        /// <summary>Deactivating stops the coroutines of every behaviour that leaves the hierarchy.</summary>
+        /// <summary>Deactivating stops the coroutines of every behaviour that leaves the hierarchy and calls its OnDisable.</summary>
         public void SetActive(bool value)
         {
+            List<MonoBehaviour> leaving = value ? new List<MonoBehaviour>() : EngineHost.ActiveBehaviours();
             active = value;
             if (!value) EngineHost.StopInactiveCoroutines();
+            foreach (MonoBehaviour b in leaving) if (b.awoken && !b.gameObject.activeInHierarchy) EngineHost.Call(b, "OnDisable");
         }
 
         public Renderer renderer { get { return GetComponent<Renderer>(); } }
@@ -108,6 +110,11 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
             EngineHost.invokes.Add(new EngineHost.Invoke { owner = this, method = methodName, next = EngineHost.time + time, rate = repeatRate });
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            EngineHost.invokes.RemoveAll(i => i.owner == this && i.method == methodName);
         }
     }
 
