@@ -112,7 +112,8 @@ public static class Scenes
         {
             string name = "Terrorist" + (i + 1);
             float side = i % 2 == 0 ? -1 : 1;
-            GameObject t = Clickable(Obj(name, g.EnemyConsole, (5 + 0.3f * i) * side, lanes[i], "terrorist"), 0.4f, 0.2f);
+            float stop = (4 + 0.3f * i) * side;
+            GameObject t = Clickable(Obj(name, g.EnemyConsole, stop + side, lanes[i], "terrorist"), 0.4f, 0.2f);
             Clickable(Obj(name, t, 0, 0.7f, null), 0.8f, 1).tag = "EnemyBody";
             Clickable(Obj(name, t, 0, 1.45f, null), 0.5f, 0.5f).tag = "EnemyHead";
             t.AddComponent<Animator>();
@@ -129,7 +130,7 @@ public static class Scenes
             e.shootSound = Clip("enemyShot", 0.1f);
             t.SetActive(false);
             g.terrorist.Add(e);
-            GameObject checkPoint = Clickable(Obj("CheckPoint" + (i + 1), null, (4 + 0.3f * i) * side, lanes[i], null), 0.6f, 0.6f);
+            GameObject checkPoint = Clickable(Obj("CheckPoint" + (i + 1), null, stop, lanes[i], null), 0.6f, 0.6f);
             checkPoint.tag = "CheckPoint";
             checkPoint.GetComponent<BoxCollider2D>().isTrigger = true;
         }
