@@ -32,7 +32,7 @@ public class EnemyController : MonoBehaviour {
 	Vector3 posObj;
 	public GameObject bloodAction;
 	bool isHeadShot=false;
-	SpriteRenderer useTextReaderer;
+	SpriteRenderer useTextRenderer;
 	public Sprite[] spriteText=new Sprite[2];
 	// Shoting
 	public float shootDelayFirstTime=2;
@@ -49,7 +49,7 @@ public class EnemyController : MonoBehaviour {
 		playerAnimator = this.gameObject.GetComponent<Animator>();
 		playerAnimator.SetBool("bRun",true);
 		
-		useTextReaderer=(SpriteRenderer)text.renderer;
+		useTextRenderer=(SpriteRenderer)text.renderer;
 	}
 	
 	// Update is called once per frame
@@ -217,11 +217,11 @@ public class EnemyController : MonoBehaviour {
 						this.gameObject.transform.position.z);
 		
 		if(isHeadShot){		
-			useTextReaderer.sprite=spriteText[1];	
+			useTextRenderer.sprite=spriteText[1];	
 			MainGameController.instance.Money=MainGameController.instance.Money+200;
 		}else
 		{	
-			useTextReaderer.sprite=spriteText[0];	
+			useTextRenderer.sprite=spriteText[0];	
 			MainGameController.instance.Money=MainGameController.instance.Money+100;			
 		}
 			
