@@ -219,7 +219,7 @@ public class MainGameController : MonoBehaviour
     
     /// <summary>
     /// Counts the shown bonus up in steps of 100, 1000 or 10000, chosen by how much remains.
-    /// Example: Money 2500 starts at 100, steps by 1000 to 1100 and 2100, then by 100 to 2600. The
+    /// Example: Money 2500 starts at 100, steps by 1000 to 1100 and 2100, then by 100 to 2500. The
     /// last step can overshoot Money, and values from 100000 up never set a start.
     /// </summary>
     IEnumerator ShowCashBonus()
@@ -229,39 +229,39 @@ public class MainGameController : MonoBehaviour
         yield return new WaitForSeconds(1.0f);
         if(Money > 0)
         {
-            int aux = 0;
-            int runningAux = 100;
+            int shownBonus = 0;
+            int bonusStep = 100;
             if(Money < 1001)
             {
-                aux = 0;
+                shownBonus = 0;
             }
             else if(Money > 1000 && Money < 10000)
             {
-                aux = 100;
+                shownBonus = 100;
             } 
             else if(Money > 9999 && Money <= 99999)
             {
-                aux = 1000;
+                shownBonus = 1000;
             }
             int tempScore = 0;
-            while(aux < Money)
+            while(shownBonus < Money)
             {   
-                tempScore = Money - aux;
+                tempScore = Money - shownBonus;
             
                 if(tempScore < 1001)
                 {
-                    runningAux = 100;
+                    bonusStep = 100;
                 }
                 else if(tempScore > 1000 && tempScore < 10000)
                 {
-                    runningAux = 1000;
+                    bonusStep = 1000;
                 } 
                 else if(tempScore > 9999 && tempScore <= 99999)
                 {
-                    runningAux = 10000;
+                    bonusStep = 10000;
                 }            
-                aux += runningAux;            
-                bonusCashValue.SetValue(aux.ToString());
+                shownBonus += bonusStep;            
+                bonusCashValue.SetValue(shownBonus.ToString());
                 yield return new WaitForSeconds(0.1f);
             }
         }
@@ -455,34 +455,34 @@ public class MainGameController : MonoBehaviour
         countTimer++;
         // With the default delay of 3, ticks 3, 6, 9 and so on give a remainder of 0 and may
         // spawn.
-        int tempIsTerroOne = countTimer%enemyTimeDelay;
+        int tempDelayRemainder = countTimer%enemyTimeDelay;
         
         // Picks one of five fixed orders in which to try the five spawn points; terrorist must
         // hold at least five entries.
-        int tempOne = Random.Range(1,6);      
-        int[] tempCounter;
-        if(tempOne == 1)
+        int tempOrderChoice = Random.Range(1,6);      
+        int[] tempSpawnOrder;
+        if(tempOrderChoice == 1)
         {
-            tempCounter = new int[]{1,2,3,4,5};
+            tempSpawnOrder = new int[]{1,2,3,4,5};
         }
-        else if(tempOne == 2)
+        else if(tempOrderChoice == 2)
         {
-            tempCounter = new int[]{2,1,5,3,4};
+            tempSpawnOrder = new int[]{2,1,5,3,4};
         }
-        else if(tempOne == 3)
+        else if(tempOrderChoice == 3)
         {
-            tempCounter = new int[]{4,1,5,2,3};
+            tempSpawnOrder = new int[]{4,1,5,2,3};
         }
-        else if(tempOne == 4)
+        else if(tempOrderChoice == 4)
         {
-            tempCounter = new int[]{5,2,1,4,3};
+            tempSpawnOrder = new int[]{5,2,1,4,3};
         }
         else
         {
-            tempCounter = new int[]{3,1,5,4,2};
+            tempSpawnOrder = new int[]{3,1,5,4,2};
         }
         
-        if(tempIsTerroOne == 0)
+        if(tempDelayRemainder == 0)
         {
             int tempRadio = Random.Range(1,3);
             if(tempRadio == 1)
@@ -498,7 +498,7 @@ public class MainGameController : MonoBehaviour
             // search after one pass of five, so when all five are alive nothing spawns this tick.
             while(loop)
             {
-                foreach (int val in tempCounter)
+                foreach (int val in tempSpawnOrder)
                 {
                     if(val == 1)
                     {
