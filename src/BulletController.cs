@@ -28,7 +28,7 @@ public class BulletController : MonoBehaviour {
 	}
 	
 	public void SetValue(string score){
-		StartCoroutine( ShowNumber(score.ToString()));
+		StartCoroutine( ShowNumber(score));
 	}
 	
 	

@@ -34,7 +34,7 @@ public class ClockController : MonoBehaviour {
 	/// just as with SetText.
 	/// </summary>
 	public void SetClock(string score){
-		StartCoroutine( SetScoreLeftToRight(score.ToString()));
+		StartCoroutine( SetScoreLeftToRight(score));
 	}
 	
 	/// <summary>

@@ -35,7 +35,7 @@ public class EnemyNumberController : MonoBehaviour {
 	}
 	
 	public void SetValue(string score){
-		StartCoroutine( ShowNumber(score.ToString()));
+		StartCoroutine( ShowNumber(score));
 	}
 	
 	

@@ -31,7 +31,7 @@ public class GUINumberController : MonoBehaviour
     {
         // The coroutine does all its work before its first yield, so the sprites change during
         // this call.
-        this.StartCoroutine(ShowNumber(value.ToString()));
+        this.StartCoroutine(ShowNumber(value));
     }
     
     /// <summary>

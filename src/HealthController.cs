@@ -40,7 +40,7 @@ public class HealthController : MonoBehaviour
     }
     public void SetValue(string score)
     {
-        this.StartCoroutine(ShowNumber(score.ToString()));        
+        this.StartCoroutine(ShowNumber(score));        
     }
     /// <summary>
     /// Shows all three digits first, then hides leading slots for shorter values. Example: "7"

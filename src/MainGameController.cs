@@ -393,8 +393,7 @@ public class MainGameController : MonoBehaviour
         
         // Random.Range with integers excludes the upper bound, so this gives 1 to 3: an ad on
         // about one in three wins.
-        int rntAds = Random.Range(1,4);
-        if(rntAds == 1)
+        if(Random.Range(1,4) == 1)
         {
             if (this.interstitial.IsLoaded()) {
                 this.interstitial.Show();
@@ -484,12 +483,10 @@ public class MainGameController : MonoBehaviour
         
         if(tempDelayRemainder == 0)
         {
-            int tempRadio = Random.Range(1,3);
-            if(tempRadio == 1)
+            if(Random.Range(1,3) == 1)
             {
                 // Integer Range(0,7) gives 0 to 6, so radioClip needs at least seven clips.
-                int tempRadioRnd = Random.Range(0,7);
-                audio.PlayOneShot(radioClip[tempRadioRnd]);
+                audio.PlayOneShot(radioClip[Random.Range(0,7)]);
             }
             
             bool loop = true;

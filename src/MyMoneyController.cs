@@ -38,7 +38,7 @@ public class MyMoneyController : MonoBehaviour {
 	/// Expects decimal digits only; a minus sign or other character makes the conversion throw.
 	/// </summary>
 	public void SetValue(string value){
-		StartCoroutine(ShowNumber(value.ToString()));
+		StartCoroutine(ShowNumber(value));
 	}
 	
 	IEnumerator ShowNumber(string score){
